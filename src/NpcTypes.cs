@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class NpcTypes : MonoBehaviour
+{
+    public enum NpcType
+    {
+        footPassangers
+    }
+
+    public NpcType type;
+}
