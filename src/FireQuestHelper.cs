@@ -17,8 +17,8 @@ public class FireQuestHelper : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        // The root's AIChar is checked, so colliders on any child of an NPC count.
-        AIChar npc = col.transform.root.GetComponent<AIChar>();
+        // The nearest AIChar above the collider is checked, so colliders on any child of an NPC count.
+        AIChar npc = col.GetComponentInParent<AIChar>();
         if (npc)
         {
             if(npcs.Contains(npc))
