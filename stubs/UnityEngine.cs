@@ -155,7 +155,10 @@ public class Component : Object
     public T GetComponentInParent<T>()
     {
         for (Transform t = transform; t; t = t.parent)
-            if (t.gameObject.activeInHierarchy && t.GetComponent<T>() != null) return t.GetComponent<T>();
+        {
+            T c = t.GetComponent<T>();
+            if (t.gameObject.activeInHierarchy && c != null) return c;
+        }
         return default;
     }
 
@@ -337,9 +340,11 @@ public static class Resources
     // A TextAsset is read from the Resources folder beside the program.
     public static T Load<T>(string path) where T : Object
     {
-        string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
         if (typeof(T) == typeof(TextAsset))
+        {
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
             return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } as T : null;
+        }
         return prefabs.TryGetValue(path, out GameObject g) ? g as T ?? g.GetComponent<T>() : null;
     }
 }
