@@ -38,12 +38,15 @@ public class CatSceneLife : MonoBehaviour {
     {
         if (timeLife >= 0)
         {
-            GameMenu.Instance.userPanel.gameObject.SetActive(true);
+            if (GameMenu.Instance) GameMenu.Instance.userPanel.gameObject.SetActive(true);
             GameObject.Find("MMusic").GetComponent<AudioSource>().enabled = true;
-            if (GetComponentInChildren<PlayerPosMarker>())
-                QuestSystem.inst.PlayerSwitchOnInPos(GetComponentInChildren<PlayerPosMarker>().transform);
-            else
-                QuestSystem.inst.PlayerSwitchOnInPos(null);
+            if (QuestSystem.inst)
+            {
+                if (GetComponentInChildren<PlayerPosMarker>())
+                    QuestSystem.inst.PlayerSwitchOnInPos(GetComponentInChildren<PlayerPosMarker>().transform);
+                else
+                    QuestSystem.inst.PlayerSwitchOnInPos(null);
+            }
         }
         // Children marked DontDestroyCatSceneObject are detached first so they survive the Destroy
         // below.

@@ -80,6 +80,17 @@ public class Jobs : IDisposable
     }
 
     [Fact]
+    public void CutsceneEndsInASceneWithoutTheMenuAndQuestSystem()
+    {
+        Program.Load("cutscene");
+        GameMenu.Instance = null;
+        QuestSystem.inst = null;
+        Program.Do("wait 29");
+        Assert.Null(Find<CatSceneLife>());
+        Assert.True(Music.isPlaying);
+    }
+
+    [Fact]
     public void CinemaOfferRestoresLifeUpToTheTopWinsTheQuestAndIsNotRepeatedWithinLimitTime()
     {
         Play("cinema", "move 10 0");
