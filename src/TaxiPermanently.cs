@@ -60,8 +60,9 @@ public class TaxiPermanently : MonoBehaviour {
 
     void OnDisable()
     {
-        CarEnterBtn.inst.OnGetInTheCar.RemoveListener (OnGetInTheCar);
-		CarEnterBtn.inst.OnGetOutTheCar.RemoveListener (OnGetOutTheCar);
+        if (!carEnterBtn) return;
+        carEnterBtn.OnGetInTheCar.RemoveListener (OnGetInTheCar);
+		carEnterBtn.OnGetOutTheCar.RemoveListener (OnGetOutTheCar);
     }
 
     // Update is called once per frame
@@ -75,6 +76,7 @@ public class TaxiPermanently : MonoBehaviour {
 			carEnterBtn.OnGetOutTheCar.AddListener (OnGetOutTheCar);
 			ActiveSubQuest ();
 		}
+		if (!carEnterBtn) return;
 		
         // While waiting for the next fare nothing else updates; with delayNextCar 5 the next
         // passenger spawns 5 s after delivery.
@@ -90,10 +92,11 @@ public class TaxiPermanently : MonoBehaviour {
             return;
         }
         
-		// A dead passenger resets the route to the first position but spawns nobody new.
+		// A dead passenger resets the route index to 0 and the next fare starts at once.
 		if (passenger_charLige.lifes <= 0)
 		{
             indexPosition = 0;
+            ActiveSubQuest();
             return;
 		}
         

@@ -221,4 +221,11 @@ public class Jobs : IDisposable
         Program.Do("hit Car 100");
         Assert.Equal(new[] { false }, ended);
     }
+
+    [Fact]
+    public void TaxiStartsTheNextFareWhenThePassengerDies()
+    {
+        Play("taxi", "hit Passenger(Clone) 100");
+        Assert.Equal(new Vector3(0, 0, 20), Object.FindObjectsOfType<NpcTypes>().Last().transform.position);
+    }
 }
