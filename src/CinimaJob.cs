@@ -9,20 +9,20 @@ public class CinimaJob : MonoBehaviour {
 	/// </summary>
 	void OnEnable() {
 		foreach(CinimaTrigger cinima in CinimaTrigger.listCinimas) {
-			cinima.OnShowCinima.AddListener(OnShowCinimа);
+			cinima.OnShowCinima.AddListener(OnShowCinima);
 		}
 	}
 
 	void OnDisable() {
 		foreach(CinimaTrigger cinima in CinimaTrigger.listCinimas) {
-			cinima.OnShowCinima.RemoveListener(OnShowCinimа);
+			cinima.OnShowCinima.RemoveListener(OnShowCinima);
 		}
 	}
 
 	/// <summary>
 	/// Completes the BaseQuest on this object, or failing that the one on a parent.
 	/// </summary>
-	void OnShowCinimа() {
+	void OnShowCinima() {
         if (GetComponent<BaseQuest>())
         {
             GetComponent<BaseQuest>().Completed(true);
