@@ -276,6 +276,9 @@ public struct Color
         this.b = b;
         this.a = a;
     }
+
+    public static Color green => new Color(0, 1, 0, 1);
+    public static Color red => new Color(1, 0, 0, 1);
 }
 
 public static class Mathf
