@@ -32,8 +32,7 @@ public class CinimaTrigger : MonoBehaviour {
 				// A new message is made only when none exists, so one open offer is never
 				// duplicated.
 				if(!m_UICinimaMessage) {
-					UICinimaMessage uicm = Resources.Load<UICinimaMessage>(goNameMessage);
-					m_UICinimaMessage = Instantiate(uicm);
+					m_UICinimaMessage = Instantiate(Resources.Load<UICinimaMessage>(goNameMessage));
 					m_UICinimaMessage.healthRestorePersent = healthRestorePersent;
 					m_UICinimaMessage.staminaRestorePersent = staminaRestorePersent;
 					m_UICinimaMessage.gameObject.SetActive(true);

@@ -39,12 +39,11 @@ public class ComixScript : MonoBehaviour {
 	}
 
     void SaveComix() {
-        int comixStaet = comixShown ? 1 : 0;
-        PlayerPrefs.SetInt("ComisShown", comixStaet);
+        PlayerPrefs.SetInt("ComisShown", comixShown ? 1 : 0);
     }
 
     void LoadComix() {
-        comixShown = PlayerPrefs.GetInt("ComisShown", 0) == 1 ? true : false;
+        comixShown = PlayerPrefs.GetInt("ComisShown", 0) == 1;
     }
 
     /// <summary>
