@@ -228,8 +228,8 @@ public class TaxiPermanently : MonoBehaviour {
 	{
 		Vector3 pos = tr_playerCar.position;
         // Passenger is placed 1.5 units to the car's left or right at random.
-        float i = (Random.Range(0, 100) > 50) ? 1 : -1;
-        tr_passenger.transform.position = new Ray(pos, tr_playerCar.right).GetPoint(1.5f*i);
+        float side = (Random.Range(0, 100) > 50) ? 1 : -1;
+        tr_passenger.position = new Ray(pos, tr_playerCar.right).GetPoint(1.5f*side);
         tr_passenger.gameObject.SetActive(true);
     }
 
